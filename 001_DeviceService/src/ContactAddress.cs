@@ -1,0 +1,111 @@
+using System.Runtime.InteropServices;
+
+namespace DeviceService
+{ 
+    /// <summary>
+    /// A contact address read from eight consecutive ANSI string pointers, from label at int index
+    /// 0 to country code at index 7.
+    /// </summary>
+    public class ContactAddress
+    {
+        public string label;
+        public string type;
+        public string street;
+        public string postalCode;
+        public string city;
+        public string state;
+        public string country;
+        public string countryCode;
+
+        public unsafe ContactAddress(ZpContactAddress* param)
+        {
+            Parse(param);
+        }
+
+        public void Clear()
+        {
+            label = "";
+            type = "";
+            street = "";
+            postalCode = "";
+            city = "";
+            state = "";
+            country = "";
+            countryCode = "";
+        }
+
+        /// <summary>
+        /// All eight fields must match for two addresses to count as equal.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool op_Equality(ContactAddress param)
+        {
+            if (
+                param.label == this.label
+                && param.type == this.type
+                && param.street == this.street
+                && param.postalCode == this.postalCode
+                && param.city == this.city
+                && param.state == this.state
+                && param.country == this.country
+                && param.countryCode == this.countryCode
+                )
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool Parse(ZpContactAddress* param)
+        {
+            this.Clear();
+
+            // Each field follows one rule: a zero pointer gives an empty string, otherwise the
+            // ANSI text is copied into a managed string, so nothing keeps a reference to the
+            // native block.
+            string pstr;
+            uint uTemp = (uint)*(int*)param;
+            pstr = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
+            this.label = pstr;
+
+            string pstr2;
+            uint uTemp2 = (uint)(*((int*)param + 1));
+            pstr2 = uTemp2 == 0 ? "" : Module1.FromAnsiToString(uTemp2);
+            this.type = pstr2;
+
+            string pstr3;
+            uint uTemp3 = (uint)(*((int*)param + 2));
+            pstr3 = uTemp3 == 0 ? "" : Module1.FromAnsiToString(uTemp3);
+            this.street = pstr3;
+
+            string pstr4;
+            uint uTemp4 = (uint)(*((int*)param + 3));
+            pstr4 = uTemp4 == 0 ? "" : Module1.FromAnsiToString(uTemp4);
+            this.postalCode = pstr4;
+           
+            string pstr5;
+            uint uTemp5 = (uint)(*((int*)param + 4));
+            pstr5 = uTemp5 == 0 ? "" : Module1.FromAnsiToString(uTemp5);
+            this.city = pstr5;
+
+            string pstr6;
+            uint uTemp6 = (uint)(*((int*)param + 5));
+            pstr6 = uTemp6 == 0 ? "" : Module1.FromAnsiToString(uTemp6);
+            this.state = pstr6;
+
+            string pstr7;
+            uint uTemp7 = (uint)(*((int*)param + 6));
+            pstr7 = uTemp7 == 0 ? "" : Module1.FromAnsiToString(uTemp7);
+            this.country = pstr7;
+
+            string pstr8;
+            uint uTemp8 = (uint)(*((int*)param + 7));
+            pstr8 = uTemp8 == 0 ? "" : Module1.FromAnsiToString(uTemp8);
+            this.countryCode = pstr8;
+
+            return true;
+        }
+    }
+}
