@@ -267,43 +267,43 @@ namespace DeviceService
 			int num = 0;
 			while (num < *(int*)((IntPtr)param + 72))
 			{
-				this.addresses.Add(new ContactAddress(*(IntPtr*)((IntPtr)param + 100) + num * 32));
+				this.addresses.Add(new ContactAddress((ZpContactAddress*)(*(int*)((IntPtr)param + 100) + num * 32)));
 				num++;
 			}
 			int num2 = 0;
 			while (num2 < *(int*)((IntPtr)param + 76))
 			{
-				this.phoneNumbers.Add(new ContactPhoneNumber(*(IntPtr*)((IntPtr)param + 104) + num2 * 12));
+				this.phoneNumbers.Add(new ContactPhoneNumber((ZpPhoneNumber*)(*(int*)((IntPtr)param + 104) + num2 * 12)));
 				num2++;
 			}
 			int num3 = 0;
 			while (num3 < *(int*)((IntPtr)param + 80))
 			{
-				this.emails.Add(new ContactEmail(*(IntPtr*)((IntPtr)param + 108) + num3 * 12));
+				this.emails.Add(new ContactEmail((ZpEmail*)(*(int*)((IntPtr)param + 108) + num3 * 12)));
 				num3++;
 			}
 			int num4 = 0;
 			while (num4 < *(int*)((IntPtr)param + 84))
 			{
-				this.urls.Add(new ContactUrl(*(IntPtr*)((IntPtr)param + 116) + num4 * 12));
+				this.urls.Add(new ContactUrl((ZpUrl*)(*(int*)((IntPtr)param + 116) + num4 * 12)));
 				num4++;
 			}
 			int num5 = 0;
 			while (num5 < *(int*)((IntPtr)param + 88))
 			{
-				this.dates.Add(new ContactDate(*(IntPtr*)((IntPtr)param + 120) + num5 * 12));
+				this.dates.Add(new ContactDate((ZpDate*)(*(int*)((IntPtr)param + 120) + num5 * 12)));
 				num5++;
 			}
 			int num6 = 0;
 			while (num6 < *(int*)((IntPtr)param + 92))
 			{
-				this.imS.Add(new ContactIM(*(IntPtr*)((IntPtr)param + 112) + num6 * 16));
+				this.imS.Add(new ContactIM((ZpIM*)(*(int*)((IntPtr)param + 112) + num6 * 16)));
 				num6++;
 			}
 			int num7 = 0;
 			while (num7 < *(int*)((IntPtr)param + 96))
 			{
-				this.relatedNames.Add(new ContactRelatedName(*(IntPtr*)((IntPtr)param + 124) + num7 * 12));
+				this.relatedNames.Add(new ContactRelatedName((ZpRelatedName*)(*(int*)((IntPtr)param + 124) + num7 * 12)));
 				num7++;
 			}
 

@@ -65,15 +65,27 @@ namespace DeviceService
                 do
                 {
                     noteCount++;
-                    this.notes.Add(new Note(i + param->Notes));
-                    // Each native note record is 24 bytes, so the offset steps by 24 from
-                    // param->Notes; a change in the native record layout must change this stride.
+                    this.notes.Add(new Note((ZpNote*)((byte*)param->Notes + i)));
+                    // Each native note record is 24 bytes, so the byte offset from param->Notes
+                    // steps by 24; a change in the native record layout must change this stride.
                     i += 24;
                 } while (noteCount < param->NoteCount);
             }
 
             return true;
         }
+    }
+
+    public enum AlbumType
+    {
+    }
+
+    public enum PhotoType
+    {
+    }
+
+    public enum PhotoExtName
+    {
     }
 
     public class Photo
@@ -237,6 +249,11 @@ namespace DeviceService
         public double Progress;
 
         public string Message;
+    }
+
+    public enum TransferStrategy
+    {
+        Skip
     }
 
     public class AskForTransferStrategyArgs : EventArgs

@@ -2,6 +2,8 @@ using System;
 
 namespace DeviceService
 {
+	public delegate void DeviceModeChangedEventHander(object sender, DeviceModeChangedArgs args);
+
 	/// <summary>
 	/// Event data for a device mode change. Mode and DeviceHandle are typed loosely as Enum and
 	/// ValueType, so readers must cast them.

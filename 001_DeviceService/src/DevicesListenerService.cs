@@ -13,13 +13,14 @@ namespace DeviceService
         static Mutex _mut = new Mutex();
         static DevicesListenerService m_instance = null;
         /// <summary>
-        /// Declared for device-info access.
+        /// Guards DeviceInfoDictionary.
         /// </summary>
         static Mutex _deviceInfoMutex = new Mutex();
         DeviceModeChangedEventHander m_deviceModeChanged;
         unsafe IConnectListener* m_iConnectLister;
         Dictionary<Int32, DeviceInfoWrapper> DeviceInfoDictionary;
         bool islisten;
+        DeviceStateCallback m_nativeCallback;
 
         private DevicesListenerService()
         {
@@ -106,6 +107,42 @@ namespace DeviceService
         public bool isListen()
         {
             return islisten;
+        }
+
+        /// <summary>
+        /// Creates the native listener, whose every state change goes through OnDeviceModeChanged;
+        /// false when the native layer cannot listen.
+        /// </summary>
+        public bool StartListen()
+        {
+            if (islisten) return true;
+            m_nativeCallback = (deviceHandle, state) =>
+            {
+                DeviceModeChangedArgs arg = new DeviceModeChangedArgs();
+                arg.DeviceHandle = deviceHandle;
+                arg.Mode = state;
+                OnDeviceModeChanged(this, arg);
+            };
+            m_iConnectLister = Module1.CreateConnectListener(m_nativeCallback);
+            islisten = m_iConnectLister != null;
+            return islisten;
+        }
+
+        /// <summary>
+        /// The device's info, read from the native layer once and kept by handle.
+        /// </summary>
+        public DeviceInfoWrapper GetDeviceInfo(int deviceHandle)
+        {
+            DeviceInfoWrapper info;
+            _deviceInfoMutex.WaitOne();
+            if (!DeviceInfoDictionary.TryGetValue(deviceHandle, out info))
+            {
+                info = new DeviceInfoWrapper();
+                info.deviceInfo = Module1.GetDeviceInfo(deviceHandle);
+                DeviceInfoDictionary[deviceHandle] = info;
+            }
+            _deviceInfoMutex.ReleaseMutex();
+            return info;
         }
 
         /// <summary>

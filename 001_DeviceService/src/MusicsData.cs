@@ -63,5 +63,21 @@ namespace DeviceService
             return false;
         }
 
+        /// <summary>
+        /// Adds the tracks of media type 1 among num native records.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool Parse(tractInfo* param, int num)
+        {
+            for (int i = 0; i < num; i++)
+            {
+                Music item = new Music(param + i, 0, i);
+                if (item.mediatype == 1)
+                {
+                    this.musics.Add(item);
+                }
+            }
+            return true;
+        }
     }
 }

@@ -102,5 +102,21 @@ namespace DeviceService
             return false;
         }
 
+        /// <summary>
+        /// Adds the tracks of media type 2 among num native records.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool Parse(tractInfo* param, int num)
+        {
+            for (int i = 0; i < num; i++)
+            {
+                Video item = new Video(param + i, 0, i);
+                if (item.mediatype == 2)
+                {
+                    this.videos.Add(item);
+                }
+            }
+            return true;
+        }
     }
 }
