@@ -162,6 +162,24 @@ namespace DeviceService
             return ReadBooks(this.m_iBookManager);
         }
 
+        /// <summary>
+        /// Copies the book into dataFilePath; 1 on success, 0 on failure.
+        /// </summary>
+        public int DownloadiBook(Book book, string dataFilePath)
+        {
+            CheckInit(this.m_iBookManager);
+            return Module1.DownloadBook(this.m_iBookManager, book.data, Path.Combine(dataFilePath, ClearLocalFileName(book.bookName)));
+        }
+
+        /// <summary>
+        /// Copies the book's file from dataFilePath, where DownloadiBook left it, onto the device.
+        /// </summary>
+        public int UploadiBook(Book book, string dataFilePath)
+        {
+            CheckInit(this.m_iBookManager);
+            return Module1.UploadBook(this.m_iBookManager, Path.Combine(dataFilePath, ClearLocalFileName(book.bookName)));
+        }
+
         internal static MusicsData ReadMusics(IMediaManager* mediaManager)
         {
             int count;

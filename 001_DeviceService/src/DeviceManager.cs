@@ -186,9 +186,14 @@ namespace DeviceService
             }
         }
 
+        /// <summary>
+        /// Copies the track's file from dataFilePath, where DownloadMusic or DownloadVideo left it,
+        /// onto the device at the track's remote path; 1 on success, 0 on failure.
+        /// </summary>
         public unsafe int UploadMedias(tractInfo* param, string dataFilePath)
         {
-            return 1;
+            CheckInit(this.m_fileManager);
+            return Module1.UploadFile(this.m_fileManager, LocalMediaFile(param, dataFilePath), new Media(param, 0, 0).remotePath);
         }
 
         public unsafe long GetIBookSize()
