@@ -8,4 +8,8 @@ namespace iTransGo.Helpers
     /// </summary>
     public delegate void ExtractProgressEventHandel(ExtractProgressEventArgs args);
     public delegate void ExtractStartEventHandel(EventArgs args);
+
+    public class ExtractProgressEventArgs : EventArgs
+    {
+    }
 }

@@ -1,4 +1,3 @@
-using iTransGo.Resources;
 namespace iTransGo.Helpers
 {
     /// <summary>

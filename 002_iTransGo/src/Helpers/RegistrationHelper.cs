@@ -3,12 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using Peldabex.LicAPI;
-using Peldabex.MConnection;
-using Peldabex.OS;
-using Peldabex.Properties;
-using Peldabex.UI.CustomControls;
-using Peldabex.ConfigUtil.OsTypeConfig;
 
 namespace iTransGo.Helpers
 {
@@ -16,4 +10,8 @@ namespace iTransGo.Helpers
     /// Sender-plus-args shape, unlike the extract handlers, which take only args.
     /// </summary>
     public delegate void RegistrationStateChangeEventHandle(object sender, RegistrationStateChangeEventArgs args);
+
+    public class RegistrationStateChangeEventArgs : System.EventArgs
+    {
+    }
 }

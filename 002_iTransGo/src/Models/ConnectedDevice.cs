@@ -1,14 +1,7 @@
-using iTransGo.Views.Pages;
 using Microsoft.Win32;
-using Peldabex.MobileInfoInterface;
-using Peldabex.Function;
-using Peldabex.MConnection;
-using iTransGo.Log;
-using ios_device;
-using iTransGo.Resources;
+using DeviceService;
 using iTransGo.Helpers;
 using iTransGo.Views.Dialogs;
-using Peldabex.iOS.ErrorDetail;
 using iTransGo.ViewModels;
 
 namespace iTransGo.Models
@@ -32,6 +25,30 @@ namespace iTransGo.Models
         NeedTrust = 3,
         NeedUnLock = 2,
         prepared = 1,
+    }
+
+    /// <summary>
+    /// A connected phone: its DeviceManager, bound when the native layer allows (else null), and
+    /// the selection tree of its data.
+    /// </summary>
+    public class ConnectedDeviceInfo
+    {
+        public DeviceManager Manager;
+        public string UUID;
+        public string Name;
+        public DataTreeNode DeviceDataTree;
+
+        public ConnectedDeviceInfo(DeviceModeChangedArgs arg)
+        {
+            UUID = arg.DeviceUUID;
+            Name = arg.Device.ProductType;
+            DeviceManager manager = new DeviceManager();
+            if (manager.Init((int)arg.DeviceHandle))
+            {
+                Manager = manager;
+                DeviceDataTree = new iToiDataTreeNode("datatree_root", manager);
+            }
+        }
     }
 
     /// <summary>

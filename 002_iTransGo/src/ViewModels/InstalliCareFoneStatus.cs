@@ -1,5 +1,4 @@
 using iTransGo.Helpers;
-using Peldabex.Download.Protocol.State;
 
 namespace iTransGo.ViewModels
 {
