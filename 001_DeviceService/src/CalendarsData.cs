@@ -18,12 +18,10 @@ namespace DeviceService
             events = new List<CalendarEvent>();
         }
 
-        /// <summary>
-        /// Only the calendars are cleared; events still holds entries from earlier parses.
-        /// </summary>
         public void Clear()
         {
             calendars.Clear();
+            events.Clear();
         }
 
         /// <summary>

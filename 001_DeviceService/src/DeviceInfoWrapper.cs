@@ -450,16 +450,12 @@ namespace DeviceService
 			}
 		}
 
-		/// <summary>
-		/// Returns TotalDataAvailable, the same value as TotalDataAvailable and
-		/// TotalSystemCapacity.
-		/// </summary>
 		public unsafe long TotalSystemAvailable
 		{
 			get
 			{
 				DeviceInfo* device = m_pDeviceInfo;
-				return ((device == null) ? 0L : device->TotalDataAvailable);
+				return ((device == null) ? 0L : device->TotalSystemAvailable);
 			}
 		}
 
@@ -468,7 +464,7 @@ namespace DeviceService
 			get
 			{
 				DeviceInfo* device = m_pDeviceInfo;
-				return ((device == null) ? 0L : device->TotalDataAvailable);
+				return ((device == null) ? 0L : device->TotalSystemCapacity);
 			}
 		}
 

@@ -224,6 +224,8 @@ public struct DeviceInfo
     public long TotalDiskCapacity;
     public long TotalDataCapacity;
     public long TotalDataAvailable;
+    public long TotalSystemCapacity;
+    public long TotalSystemAvailable;
 }
 
 [StructLayout(LayoutKind.Sequential)]

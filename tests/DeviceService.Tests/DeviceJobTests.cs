@@ -55,12 +55,13 @@ namespace DeviceService.Tests
         [Fact]
         public void DeviceInfo_ReadsTheNativeRecordOrGivesEmptyValues()
         {
-            int handle = phones.Connect("INFO1", "device.ini", "ProductType=iPhone10,3\nSerialNumber=F17X\nTotalDataCapacity=64000000000\nBatteryIsCharging=1");
+            int handle = phones.Connect("INFO1", "device.ini", "ProductType=iPhone10,3\nSerialNumber=F17X\nTotalDataCapacity=64000000000\nTotalSystemCapacity=6000000000\nTotalSystemAvailable=2000000000\nBatteryIsCharging=1");
             DeviceInfoWrapper info = DevicesListenerService.GetInstance().GetDeviceInfo(handle);
 
             Assert.Equal("INFO1", info.UniqueDeviceID);
             Assert.Equal("F17X", info.SerialNumber);
             Assert.Equal(64000000000L, info.TotalDataCapacity);
+            Assert.Equal((6000000000L, 2000000000L), (info.TotalSystemCapacity, info.TotalSystemAvailable));
             Assert.True(info.BatteryIsCharging);
             DeviceInfoWrapper none = new DeviceInfoWrapper();
             Assert.Equal("", none.ProductType);

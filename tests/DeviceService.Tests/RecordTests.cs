@@ -46,6 +46,11 @@ namespace DeviceService.Tests
             Assert.Equal((1, 2), (data.calendars[0].readOnly, data.calendars[0].eventNum));
             Assert.Equal(new[] { "Standup", "Review", "Dinner" }, data.events.Select(e => e.summary));
             Assert.Equal(("11:00", "12:00", "Room 2", ""), (data.events[1].startDate, data.events[1].endDate, data.events[1].location, data.events[1].description));
+
+            // Parsing another phone's calendars after Clear leaves only their events.
+            data.Clear();
+            data.Parse((Calendarks*)Slots(8, 0, new object[] { 1, Address(Slots(20, 0, Calendar("Gym", 0, new object[] { "07:00", "08:00", "Run", "Park", "" }))) }));
+            Assert.Equal(new[] { "Run" }, data.events.Select(e => e.summary));
         }
 
         [Fact]

@@ -226,10 +226,10 @@ namespace iTransGo.Models
                     IsStopped = false;
                 }
                 double tempprogress = DestinationDevice.Manager.GetProgressValue();
-                if (tempprogress * 0.3 + 70 - progress > 0.0001)
+                if (tempprogress * 0.1 + 90 - progress > 0.0001)
                 {
-                    // Takes a raw value of 0–100 onto 90–100%. For example, 50 gives 5, so
-                    // progress becomes 0.05 + 90.
+                    // Takes a raw value of 0–100 onto 90–100%. For example, 50 gives 500, so
+                    // progress becomes 5 + 90 = 95.
                     int i = (int)(tempprogress * 10);
                     progress = (double)i / 100.0 + 90;
                     message = string.Format(LanguageHelper.GetInstance().GetString("page_transfer_transferring_message"), "");
