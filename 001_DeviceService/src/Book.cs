@@ -130,6 +130,9 @@ namespace DeviceService
 
             this.bookExistFlag = *((byte*)param + 612) != 0;
 
+            // The device path is an inline buffer from byte 613 up to the time stamp.
+            this.deviceBookPath = Module1.FromUtf8ToString((sbyte*)param + 613);
+
             // The time stamp is read at byte 813, so it fills the last 8 bytes of the 821-byte
             // record.
             this.timeStamp = *(long*)((byte*)param + 813);

@@ -507,14 +507,15 @@ namespace DeviceService
 		}
 
 		/// <summary>
-		/// The pointer is not reset after deletion, so calling Dispose twice would delete the same
-		/// block twice.
+		/// The pointer is reset after deletion, so calling Dispose twice deletes the block once and
+		/// the getters then give empty values.
 		/// </summary>
 		private unsafe void destroyDeviceInfo()
 		{
 			if (this.m_pDeviceInfo != null)
 			{
 				Module1.delete(this.m_pDeviceInfo, 232u);
+				this.m_pDeviceInfo = null;
 			}
 		}
 

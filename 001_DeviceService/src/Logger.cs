@@ -24,12 +24,19 @@ namespace DeviceService
             if (null == _instance)
             {
                 _mut.WaitOne();
-                if (null == _instance)
+                try
                 {
-                    _instance = new Logger();
-                    _instance.logMessage("Logger Initilized");
+                    if (null == _instance)
+                    {
+                        _instance = new Logger();
+                        _instance.logMessage("Logger Initilized");
+                    }
                 }
-                _mut.ReleaseMutex();
+                finally
+                {
+                    // Released even when the log file cannot be opened, so later callers do not wait forever.
+                    _mut.ReleaseMutex();
+                }
             }
 
             return _instance;
@@ -39,9 +46,13 @@ namespace DeviceService
         {
             if (sw != null)
             {
-                String sTime = DateTime.Now.ToString("HH:mm:ss.fff");
-                sw.WriteLine(sTime + " " + msg);
-                sw.Flush();
+                // One writer is shared by every thread, so each line is written and flushed whole.
+                lock (sw)
+                {
+                    String sTime = DateTime.Now.ToString("HH:mm:ss.fff");
+                    sw.WriteLine(sTime + " " + msg);
+                    sw.Flush();
+                }
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using DeviceService;
 using Xunit;
@@ -63,6 +64,9 @@ namespace DeviceService.Tests
             Assert.Equal(64000000000L, info.TotalDataCapacity);
             Assert.Equal((6000000000L, 2000000000L), (info.TotalSystemCapacity, info.TotalSystemAvailable));
             Assert.True(info.BatteryIsCharging);
+            info.Dispose();
+            info.Dispose();
+            Assert.Equal("", info.SerialNumber);
             DeviceInfoWrapper none = new DeviceInfoWrapper();
             Assert.Equal("", none.ProductType);
             Assert.Equal(0L, none.TotalDataCapacity);
@@ -195,10 +199,14 @@ namespace DeviceService.Tests
         {
             DeviceManager manager = phones.Bind("LOG1");
             manager.GetMusicSize();
+            string tag = Guid.NewGuid().ToString("N");
+            Parallel.For(0, 1600, n => Logger.GetInstance().logMessage(tag + " " + n));
             string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceDataTransferDLL.log");
             using (StreamReader reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {
-                Assert.Contains("GetMusicSize handle:" + manager.m_deviceHandle, reader.ReadToEnd());
+                string text = reader.ReadToEnd();
+                Assert.Contains("GetMusicSize handle:" + manager.m_deviceHandle, text);
+                Assert.Equal(1600, text.Split('\n').Where(line => Regex.IsMatch(line, "^[0-9:.]{12} " + tag + " [0-9]+\r?$")).Distinct().Count());
             }
         }
     }

@@ -76,6 +76,7 @@ namespace DeviceService.Tests
             records[0].bookSize = 1234;
             Inline(records[0].deviceBookName, "War and Peace");
             Inline(records[0].deviceBookAuthor, "Tolstoy");
+            Inline(records[0].deviceBookPath, "Books/War.epub");
             records[0].bookExistFlag = 1;
             records[0].timeStamp = 99;
             Inline(records[1].bookName, "Second");
@@ -83,7 +84,7 @@ namespace DeviceService.Tests
             BooksData books = new BooksData();
             books.Parse(records, 2);
             Book book = books.books[0];
-            Assert.Equal(("War3Peace", 1, 1234L, "War and Peace", "Tolstoy", true, 99L), (book.bookName, book.bookType, book.bookSize, book.deviceBookName, book.deviceBookAuthor, book.bookExistFlag, book.timeStamp));
+            Assert.Equal(("War3Peace", 1, 1234L, "War and Peace", "Tolstoy", true, "Books/War.epub", 99L), (book.bookName, book.bookType, book.bookSize, book.deviceBookName, book.deviceBookAuthor, book.bookExistFlag, book.deviceBookPath, book.timeStamp));
             Assert.Equal(("Second", false), (books.books[1].bookName, books.books[1].bookExistFlag));
         }
 
