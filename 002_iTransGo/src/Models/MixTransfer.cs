@@ -259,6 +259,7 @@ namespace iTransGo.Models
                         // A failed category ends the whole transfer, and the restore never runs.
                         if (!TransferDataByName(CopyDataFileFolder, i.Key))
                         {
+                            timerforcopy.Stop();
                             TransferFinished(false);
                             return;
                         }
