@@ -103,30 +103,24 @@ namespace DeviceService
         {
             this.Clear();
 
-            String pstr;
             // The name is inline text starting at byte 0, not a pointer, and it is cleaned with
             // ClearBookName.
-            pstr = param == null ? "" : ClearBookName(Module1.FromUtf8ToString((sbyte*)param));
-            this.bookName = pstr;
+            this.bookName = param == null ? "" : ClearBookName(Module1.FromUtf8ToString((sbyte*)param));
 
 
             this.bookType = *(int*)((byte*)param + 200);
             this.bookSize = *(long*)((byte*)param + 204);
 
-            String pstr2;
 
             // The device name (byte 212) and author (byte 412) are inline buffers; an address
             // computed from the record is not null when the record itself is not null.
             iBookInfo * pBookInfo = (iBookInfo*)((byte*)param + 212);
-            pstr2 = pBookInfo == null ? "":Module1.FromUtf8ToString((sbyte*)pBookInfo);
-            this.deviceBookName = pstr2;
+            this.deviceBookName = pBookInfo == null ? "":Module1.FromUtf8ToString((sbyte*)pBookInfo);
 
 
-            String pstr3;
 
             iBookInfo* pBookInfo2 = (iBookInfo*)((byte*)param + 412);
-            pstr3 = pBookInfo2 == null ? "" : Module1.FromUtf8ToString((sbyte*)pBookInfo2);
-            this.deviceBookAuthor = pstr3;
+            this.deviceBookAuthor = pBookInfo2 == null ? "" : Module1.FromUtf8ToString((sbyte*)pBookInfo2);
 
             this.bookExistFlag = *((byte*)param + 612) != 0;
 

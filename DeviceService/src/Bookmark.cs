@@ -95,30 +95,22 @@ namespace DeviceService
             // Each string pointer is read unaligned at its byte offset; a zero pointer gives an
             // empty string.
             uint uTemp = (uint)(*(int*)((byte*)param + 9));
-            string pstr;
-            pstr = uTemp == 0 ? "" : Module1.FromUtf8ToString(uTemp);
-            this.pKey = pstr;
+            this.pKey = uTemp == 0 ? "" : Module1.FromUtf8ToString(uTemp);
 
 
             uint uTemp2 = (uint)(*(int*)((byte*)param + 13));
-            string pstr2;
-            pstr2 = uTemp2 == 0 ? "" : Module1.FromUtf8ToString(uTemp2);
-            this.name = pstr2;
+            this.name = uTemp2 == 0 ? "" : Module1.FromUtf8ToString(uTemp2);
 
             // Position sits at bytes 17 to 20, between the name pointer at 13 and the url pointer
             // at 21.
             this.position = *(int*)((byte*)param + 17);
 
             uint uTemp3 = (uint)(*(int*)((byte*)param + 21));
-            string pstr3;
-            pstr3 = uTemp3 == 0 ? "" : Module1.FromUtf8ToString(uTemp3);
-            this.url = pstr3;
+            this.url = uTemp3 == 0 ? "" : Module1.FromUtf8ToString(uTemp3);
 
 
             uint uTemp4 = (uint)(*(int*)((byte*)param + 25));
-            string pstr4;
-            pstr4 = uTemp4 == 0 ? "" : Module1.FromUtf8ToString(uTemp4);
-            this.parentKey = pstr4;
+            this.parentKey = uTemp4 == 0 ? "" : Module1.FromUtf8ToString(uTemp4);
 
             this.data = param;
 

@@ -53,10 +53,8 @@ namespace DeviceService
         {
             this.Clear();
 
-            String pstr;
             uint uTemp = (uint)(*((int*)param + 1));
-            pstr = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
-            this.title = pstr;
+            this.title = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
 
             this.readOnly = *((int*)param + 2);
             // The stored eventNum comes from the same int that bounds the event loop below.

@@ -57,36 +57,26 @@ namespace DeviceService
         {
             this.Clear();
 
-            String pstr;
             // Fields are read at int index 1 to 5; index 0 is skipped. A zero pointer gives an
             // empty string.
             uint uTemp = (uint)(*((int*)param + 1));
 
-            pstr = uTemp == 0 ? "" : Module1.FromUtf8ToString(uTemp);
-            this.startDate = pstr;
+            this.startDate = uTemp == 0 ? "" : Module1.FromUtf8ToString(uTemp);
 
 
-            String pstr2;
             uint uTemp2 = (uint)(*((int*)param + 2));
-            pstr2 = uTemp2 == 0 ? "" : Module1.FromUtf8ToString(uTemp2);
-            this.endDate = pstr2;
+            this.endDate = uTemp2 == 0 ? "" : Module1.FromUtf8ToString(uTemp2);
 
 
-            String pstr3;
             uint uTemp3 = (uint)(*((int*)param + 3));
-            pstr3 = uTemp3 == 0 ? "" : Module1.FromUtf8ToString(uTemp3);
-            this.summary = pstr3;
+            this.summary = uTemp3 == 0 ? "" : Module1.FromUtf8ToString(uTemp3);
 
 
-            String pstr4;
             uint uTemp4 = (uint)(*((int*)param + 4));
-            pstr4 = uTemp4 == 0 ? "" : Module1.FromUtf8ToString(uTemp4);
-            this.location = pstr4;
+            this.location = uTemp4 == 0 ? "" : Module1.FromUtf8ToString(uTemp4);
 
-            String pstr5;
             uint uTemp5 = (uint)(*((int*)param + 5));
-            pstr5 = uTemp5 == 0 ? "" : Module1.FromUtf8ToString(uTemp5);
-            this.description = pstr5;
+            this.description = uTemp5 == 0 ? "" : Module1.FromUtf8ToString(uTemp5);
 
             this.data = param;
 

@@ -65,45 +65,29 @@ namespace DeviceService
             // Each field follows one rule: a zero pointer gives an empty string, otherwise the
             // ANSI text is copied into a managed string, so nothing keeps a reference to the
             // native block.
-            string pstr;
             uint uTemp = (uint)*(int*)param;
-            pstr = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
-            this.label = pstr;
+            this.label = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
 
-            string pstr2;
             uint uTemp2 = (uint)(*((int*)param + 1));
-            pstr2 = uTemp2 == 0 ? "" : Module1.FromAnsiToString(uTemp2);
-            this.type = pstr2;
+            this.type = uTemp2 == 0 ? "" : Module1.FromAnsiToString(uTemp2);
 
-            string pstr3;
             uint uTemp3 = (uint)(*((int*)param + 2));
-            pstr3 = uTemp3 == 0 ? "" : Module1.FromAnsiToString(uTemp3);
-            this.street = pstr3;
+            this.street = uTemp3 == 0 ? "" : Module1.FromAnsiToString(uTemp3);
 
-            string pstr4;
             uint uTemp4 = (uint)(*((int*)param + 3));
-            pstr4 = uTemp4 == 0 ? "" : Module1.FromAnsiToString(uTemp4);
-            this.postalCode = pstr4;
+            this.postalCode = uTemp4 == 0 ? "" : Module1.FromAnsiToString(uTemp4);
            
-            string pstr5;
             uint uTemp5 = (uint)(*((int*)param + 4));
-            pstr5 = uTemp5 == 0 ? "" : Module1.FromAnsiToString(uTemp5);
-            this.city = pstr5;
+            this.city = uTemp5 == 0 ? "" : Module1.FromAnsiToString(uTemp5);
 
-            string pstr6;
             uint uTemp6 = (uint)(*((int*)param + 5));
-            pstr6 = uTemp6 == 0 ? "" : Module1.FromAnsiToString(uTemp6);
-            this.state = pstr6;
+            this.state = uTemp6 == 0 ? "" : Module1.FromAnsiToString(uTemp6);
 
-            string pstr7;
             uint uTemp7 = (uint)(*((int*)param + 6));
-            pstr7 = uTemp7 == 0 ? "" : Module1.FromAnsiToString(uTemp7);
-            this.country = pstr7;
+            this.country = uTemp7 == 0 ? "" : Module1.FromAnsiToString(uTemp7);
 
-            string pstr8;
             uint uTemp8 = (uint)(*((int*)param + 7));
-            pstr8 = uTemp8 == 0 ? "" : Module1.FromAnsiToString(uTemp8);
-            this.countryCode = pstr8;
+            this.countryCode = uTemp8 == 0 ? "" : Module1.FromAnsiToString(uTemp8);
 
             return true;
         }

@@ -46,22 +46,16 @@ namespace DeviceService
         {
             this.Clear();
 
-            string pstr;
             // A zero pointer is read as an empty string, so a missing field and an empty field
             // compare equal.
             uint uTemp = (uint)*(int*)param;
-            pstr = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
-            this.label = pstr;
+            this.label = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
 
-            string pstr2;
             uint uTemp2 = (uint)(*((int*)param + 1));
-            pstr2 = uTemp2 == 0 ? "" : Module1.FromAnsiToString(uTemp2);
-            this.type = pstr2;
+            this.type = uTemp2 == 0 ? "" : Module1.FromAnsiToString(uTemp2);
 
-            string pstr3;
             uint uTemp3 = (uint)(*((int*)param + 2));
-            pstr3 = uTemp3 == 0 ? "" : Module1.FromAnsiToString(uTemp3);
-            this.email = pstr3;
+            this.email = uTemp3 == 0 ? "" : Module1.FromAnsiToString(uTemp3);
 
             return true;
         }

@@ -52,26 +52,18 @@ namespace DeviceService
         {
             this.Clear();
 
-            String pstr;
             uint uTemp = (uint)*(int*)param;
-            pstr = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
-            this.label = pstr;
+            this.label = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
 
-            String pstr2;
             uint uTemp2 = (uint)(*((int*)param + 1));
-            pstr2 = uTemp2 == 0 ? "" : Module1.FromAnsiToString(uTemp2);
-            this.type = pstr2;
+            this.type = uTemp2 == 0 ? "" : Module1.FromAnsiToString(uTemp2);
 
-            String pstr3;
             uint uTemp3 = (uint)(*((int*)param + 2));
-            pstr3 = uTemp3 == 0 ? "" : Module1.FromAnsiToString(uTemp3);
-            this.service = pstr3;
+            this.service = uTemp3 == 0 ? "" : Module1.FromAnsiToString(uTemp3);
 
 
-            String pstr4;
             uint uTemp4 = (uint)(*((int*)param + 3));
-            pstr4 = uTemp4 == 0 ? "" : Module1.FromAnsiToString(uTemp4);
-            this.user = pstr4;
+            this.user = uTemp4 == 0 ? "" : Module1.FromAnsiToString(uTemp4);
 
             return true;
         }

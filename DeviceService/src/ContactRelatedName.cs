@@ -48,21 +48,15 @@ namespace DeviceService
             this.Clear();
 
             // Pointers sit at int index 0 to 2; a zero pointer gives an empty string.
-            String pstr;
             uint uTemp = (uint)*(int*)param;
-            pstr = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
-            this.label = pstr;
+            this.label = uTemp == 0 ? "" : Module1.FromAnsiToString(uTemp);
 
-            String pstr2;
             uint uTemp2 = (uint)(*((int*)param + 1));
-            pstr2 = uTemp2 == 0 ? "" : Module1.FromAnsiToString(uTemp2);
-            this.type = pstr2;
+            this.type = uTemp2 == 0 ? "" : Module1.FromAnsiToString(uTemp2);
 
 
-            String pstr3;
             uint uTemp3 = (uint)(*((int*)param + 2));
-            pstr3 = uTemp3 == 0 ? "" : Module1.FromAnsiToString(uTemp3);
-            this.relatename = pstr3;
+            this.relatename = uTemp3 == 0 ? "" : Module1.FromAnsiToString(uTemp3);
 
             return true;
         }
