@@ -116,54 +116,54 @@ namespace DeviceService
         public virtual unsafe bool Parse(tractInfo* param, int paramPlayListPos, int paramTrackListPos)
         {
             this.Clear();
-            if ((UInt32)param->m_artist == 0)
+            if (param->m_artist == 0)
             {
                 artist = "";
             }
             else
             {
-                artist = Module1.FromUtf8ToString((UInt32)param->m_artist);
+                artist = Module1.FromUtf8ToString(param->m_artist);
             }
-            if ((UInt32)param->m_album == 0)
+            if (param->m_album == 0)
             {
                 album = "";
             }
             else
             {
-                album = Module1.FromUtf8ToString((UInt32)param->m_album).Trim();
+                album = Module1.FromUtf8ToString(param->m_album).Trim();
             }
-            if ((UInt32)param->m_name == 0)
+            if (param->m_name == 0)
             {
                 title = "";
             }
             else
             {
-                title = ClearMediaName(Module1.FromUtf8ToString((UInt32)param->m_name));
+                title = ClearMediaName(Module1.FromUtf8ToString(param->m_name));
             }
-            if ((UInt32)param->m_remotePath == 0)
+            if (param->m_remotePath == 0)
             {
                 remotePath = "";
             }
             else
             {
-                remotePath = Module1.FromUtf8ToString((UInt32)param->m_remotePath);
+                remotePath = Module1.FromUtf8ToString(param->m_remotePath);
             }
-            if ((UInt32)param->m_fileType == 0)
+            if (param->m_fileType == 0)
             {
                 fileType = "";
             }
             else
             {
-                fileType = Module1.FromUtf8ToString((UInt32)param->m_fileType);
+                fileType = Module1.FromUtf8ToString(param->m_fileType);
             }
-            if ((UInt32)param->m_url == 0)
+            if (param->m_url == 0)
             {
                 extend = "";
             }
             else
             {
                 // The extension field is taken from the native url member.
-                extend = Module1.FromUtf8ToString((UInt32)param->m_url);
+                extend = Module1.FromUtf8ToString(param->m_url);
             }
             mediatype = param->m_nMediaType;
             size = param->m_nSize;

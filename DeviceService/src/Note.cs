@@ -94,55 +94,55 @@ namespace DeviceService
             this.Clear();
 
             //subject
-            if ((UInt32)param->m_subject == 0)
+            if (param->m_subject == 0)
             {
                 subject = "";
             }
             else
             {
-                subject = Module1.FromUtf8ToString((UInt32)param->m_subject);
+                subject = Module1.FromUtf8ToString(param->m_subject);
             }
 
             // content
-            if ((UInt32)param->m_content == 0)
+            if (param->m_content == 0)
             {
                 content = "";
             }
             else
             {
-                content = Module1.FromUtf8ToString((UInt32)param->m_content);
+                content = Module1.FromUtf8ToString(param->m_content);
             }
 
             // createdTime
-            if ((UInt32)param->m_createdTime == 0)
+            if (param->m_createdTime == 0)
             {
                 createdTime = "";
             }
             else
             {
-                createdTime = Module1.FromUtf8ToString((UInt32)param->m_createdTime);
+                createdTime = Module1.FromUtf8ToString(param->m_createdTime);
             }
 
 
 
             // modifiedTime
-            if ((UInt32)param->m_modifiedTime == 0)
+            if (param->m_modifiedTime == 0)
             {
                 modifiedTime = "";
             }
             else
             {
-                modifiedTime = Module1.FromUtf8ToString((UInt32)param->m_modifiedTime);
+                modifiedTime = Module1.FromUtf8ToString(param->m_modifiedTime);
             }
 
             // type
-            if ((UInt32)param->m_type == 0)
+            if (param->m_type == 0)
             {
                 type = "";
             }
             else
             {
-                type = Module1.FromUtf8ToString((UInt32)param->m_type);
+                type = Module1.FromUtf8ToString(param->m_type);
             }
 
             // 数据绑定

@@ -74,7 +74,7 @@ namespace iTransGo.Models
                 if (tempprogress * 0.2 - progress > 0.0001)
                 {
                     int i = (int)(tempprogress * 20);
-                    progress = (double)i / 100.0;
+                    progress = i / 100.0;
                     message = LanguageHelper.GetInstance().GetString("page_transfer_transferprepare_message");
                     TransferChanged();
                 }
@@ -231,7 +231,7 @@ namespace iTransGo.Models
                     // Takes a raw value of 0–100 onto 90–100%. For example, 50 gives 500, so
                     // progress becomes 5 + 90 = 95.
                     int i = (int)(tempprogress * 10);
-                    progress = (double)i / 100.0 + 90;
+                    progress = i / 100.0 + 90;
                     message = string.Format(LanguageHelper.GetInstance().GetString("page_transfer_transferring_message"), "");
                     TransferChanged();
                 }
