@@ -62,12 +62,12 @@ namespace DeviceService
         }
 
         [CompilerGenerated]
-        protected void raise_DeviceModeChangedEvent(object value0, DeviceModeChangedArgs value1)
+        protected void raise_DeviceModeChangedEvent(object sender, DeviceModeChangedArgs args)
         {
             DeviceModeChangedEventHander onDeviceModeChanged = this.m_deviceModeChanged;
             if (onDeviceModeChanged != null)
             {
-                onDeviceModeChanged.Invoke(value0, value1);
+                onDeviceModeChanged.Invoke(sender, args);
             }
         }
 
@@ -96,10 +96,10 @@ namespace DeviceService
                 devArg.Device = GetDeviceInfo(deviceHandle);
                 devArg.DeviceUUID = devArg.Device.UniqueDeviceID;
                 Logger.GetInstance().logMessage(string.Format("DeviceStateChanged: State:{0},UUID:{1},handle:{2}", devArg.Mode, devArg.DeviceUUID, devArg.DeviceHandle));
-                DeviceModeChangedEventHander handle1 = m_deviceModeChanged;
-                if (handle1 != null)
+                DeviceModeChangedEventHander handler = m_deviceModeChanged;
+                if (handler != null)
                 {
-                    handle1(sender, devArg);
+                    handler(sender, devArg);
                 }
             }
         }

@@ -313,14 +313,14 @@ namespace iTransGo.Models
             Dictionary<string, long> ResultList = new Dictionary<string, long>();
             foreach (KeyValuePair<string, DataTreeNode> i in this.SourceDevice.DeviceDataTree.ChildTable)
             {
-                DataTreeNode In = i.Value;
-                if (!In.HasChild)
+                DataTreeNode node = i.Value;
+                if (!node.HasChild)
                 {
-                    if (In.IsSelected)
+                    if (node.IsSelected)
                     {
-                        if (In.NameKey == "datatree_mediadata_videos" || In.NameKey == "datatree_mediadata_ibooks" || In.NameKey == "datatree_mediadata_musics")
+                        if (node.NameKey == "datatree_mediadata_videos" || node.NameKey == "datatree_mediadata_ibooks" || node.NameKey == "datatree_mediadata_musics")
                         {
-                            ResultList.Add(In.NameKey, In.DataSize);
+                            ResultList.Add(node.NameKey, node.DataSize);
                         }
                     }
                 }
